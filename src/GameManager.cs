@@ -278,7 +278,7 @@ public class GameManager : MonoBehaviour
         overUI.SetActive(true);
         if(promoAds)
         {
-            promoads.ad.ShowAds();
+            promoads.Instance.ShowAds();
         }
 
         // over marks a timeout; when false the loss is reported as being caught.

@@ -131,7 +131,7 @@ public class posesc: MonoBehaviour
     {
         if (arrow && arrow.name == "up")
         {
-            sound.Instance.PlayPopSd();
+            sound.sd.PlayPopSd();
             Destroy(arrow);
             SpawnArrow();
             count++;
@@ -147,7 +147,7 @@ public class posesc: MonoBehaviour
     {
         if (arrow && arrow.name == "down")
         {
-            sound.Instance.PlayPopSd();
+            sound.sd.PlayPopSd();
             Destroy(arrow);
             SpawnArrow();
             count++;
@@ -162,7 +162,7 @@ public class posesc: MonoBehaviour
     {
         if (arrow && arrow.name == "left")
         {
-            sound.Instance.PlayPopSd();
+            sound.sd.PlayPopSd();
             Destroy(arrow);
             SpawnArrow();
             count++;
@@ -177,7 +177,7 @@ public class posesc: MonoBehaviour
     {
         if (arrow && arrow.name == "right")
         {
-            sound.Instance.PlayPopSd();
+            sound.sd.PlayPopSd();
             count++;
             Destroy(arrow);
             SpawnArrow();
@@ -229,7 +229,7 @@ public class posesc: MonoBehaviour
 
     void DonePosing()
     {
-        sound.Instance.PlayClearSd();
+        sound.sd.PlayClearSd();
         done = true;
         clearText.SetActive(true);
         GameManager.game.mission[2] = true;
@@ -242,7 +242,7 @@ public class posesc: MonoBehaviour
 
     void ClosePoseUI()
     {
-        sound.Instance.PlayClick();
+        sound.sd.PlayClick();
         // Resets the shared timer so the next mini-game starts timing from zero.
         GameManager.game.timems = 0;
         GameManager.game.play = false;

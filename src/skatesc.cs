@@ -95,7 +95,7 @@ public class skatesc : MonoBehaviour
 
     void HitLeft()
     {
-        sound.Instance.PlaySnowSd();
+        sound.sd.PlaySnowSd();
         count++;
         skate = true;
         skateAnim.speed = 1;
@@ -124,7 +124,7 @@ public class skatesc : MonoBehaviour
 
     void HitRight()
     {
-        sound.Instance.PlaySnowSd();
+        sound.sd.PlaySnowSd();
         count++;
         skate = true;
         skateAnim.speed = 1;
@@ -150,7 +150,7 @@ public class skatesc : MonoBehaviour
 
     void PlayCollideSound()
     {
-        sound.Instance.PlayCollideSd();
+        sound.sd.PlayCollideSd();
     }
 
     IEnumerator LetsSkate()
@@ -175,7 +175,7 @@ public class skatesc : MonoBehaviour
 
     public void BeenHit()
     {
-        sound.Instance.PlayCollideSd();
+        sound.sd.PlayCollideSd();
         // fillAmount is clamped to 0–1, so a hit at 0.26 drops the bar to 0, not below.
         bar.GetComponent<Image>().fillAmount -= 0.5f;
         hit = true;
@@ -185,7 +185,7 @@ public class skatesc : MonoBehaviour
 
     void HitUp()
     {
-        sound.Instance.PlayJumpSd();
+        sound.sd.PlayJumpSd();
         jump = true;
         up.interactable = false;
         StartCoroutine(LandDown());
@@ -221,7 +221,7 @@ public class skatesc : MonoBehaviour
 
     void DoneSkate()
     {
-        sound.Instance.PlayClearSd();
+        sound.sd.PlayClearSd();
         done = true;
         clearText.SetActive(true);
         GameManager.game.mission[0] = true;
@@ -241,7 +241,7 @@ public class skatesc : MonoBehaviour
             int count = PlayerPrefs.GetInt("skate");
             if (count == 3)
             {
-                sound.Instance.PlayAchiveSd();
+                sound.sd.PlayAchiveSd();
                 achive.SetActive(true);
                 PlayerPrefs.SetInt("skates", count);
             }
@@ -261,7 +261,7 @@ public class skatesc : MonoBehaviour
 
     void CloseSkateUI()
     {
-        sound.Instance.PlayClick();
+        sound.sd.PlayClick();
         // Resets the shared timer so the next mini-game starts timing from zero.
         GameManager.game.timems = 0;
         GameManager.game.play = false;

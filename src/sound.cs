@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// A single persistent audio player; the mini-games play their effects through Instance.
+/// A single persistent audio player; the mini-games play their effects through sd.
 /// </summary>
 public class sound : MonoBehaviour
 {
-    public static sound Instance;
+    public static sound sd;
 
     public AudioSource soundAudio;
 
@@ -37,12 +37,12 @@ public class sound : MonoBehaviour
     {
         // The first instance survives scene loads. Copies created by later loads destroy
         // themselves, and their clips are never used.
-        if (Instance == null)
+        if (sd == null)
         {
             DontDestroyOnLoad(this.gameObject);
-            Instance = this;
+            sd = this;
         }
-        else if (Instance != this)
+        else if (sd != this)
         {
             Destroy(gameObject);
         }

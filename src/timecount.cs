@@ -59,7 +59,7 @@ public class timecount : MonoBehaviour
 
     void CloseGuideUI()
     {
-        sound.Instance.PlayClick();
+        sound.sd.PlayClick();
         // Closing the guide restarts the clock, whatever its state was before.
         GameManager.game.timetick = true;
         Destroy(guideUI);

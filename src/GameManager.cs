@@ -225,6 +225,7 @@ public class GameManager : MonoBehaviour
     private void WinGame()
     {
         GameManager.game.timetick = false;
+        win = true;
         sound.sd.PlayWinSd();
         winUI.SetActive(true);
         winText.text = "Sarah had a wonderful time in ice skate game. She also enjoyed her date with Tim. Great girl!";

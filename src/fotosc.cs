@@ -55,7 +55,7 @@ public class fotosc : MonoBehaviour
         step3.SetActive(true);
         // SendPhoto uses arrow3, so step 3 must have been shown first.
         arrow3 = step3.transform.GetChild(5).gameObject;
-        step3.transform.GetChild(2).GetComponent<TMP_InputField>().onValueChanged.AddListener(delegate { });
+        step3.transform.GetChild(2).GetComponent<TMP_InputField>().onValueChanged.AddListener(GetInput);
     }
 
     /// <summary>

@@ -33,6 +33,7 @@ public class stick : MonoBehaviour
     {
         distance = Vector2.Distance(transform.position, Camera.main.transform.position);
         dragging = true;
+        LipSC.DestroyArrow();
         // A press paints only if the previous release happened while ready. The first press after
         // becoming ready only arms painting.
         if (paint && ready)

@@ -221,7 +221,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
-        static readonly List<(GameObject a, GameObject b)> overlaps = new List<(GameObject, GameObject)>();
+        static readonly List<Overlap> overlaps = new List<Overlap>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<GameObject> sleeping = new List<GameObject>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -278,22 +278,29 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
         }
 
-        /// <summary>The two objects begin to overlap: each gets OnTriggerEnter2D with the other's collider.</summary>
+        /// <summary>The two objects begin to overlap; in the frame's physics each gets OnTriggerEnter2D with the other's collider.</summary>
         public static void Touch(GameObject a, GameObject b)
         {
-            if (!Collides(a) || !Collides(b) || overlaps.Contains((a, b)) || overlaps.Contains((b, a)))
-                return;
-            overlaps.Add((a, b));
-            Trigger("OnTriggerEnter2D", a, b);
+            if (a && b && !overlaps.Any(o => o.Is(a, b)))
+                overlaps.Add(new Overlap { a = a, b = b });
         }
 
+        /// <summary>The two objects stop overlapping: OnTriggerExit2D in the frame's physics.</summary>
         public static void Leave(GameObject a, GameObject b)
         {
-            if (overlaps.Remove((a, b)) || overlaps.Remove((b, a)))
-                Trigger("OnTriggerExit2D", a, b);
+            foreach (Overlap o in overlaps.Where(o => o.Is(a, b)))
+                o.leaving = true;
         }
 
-        /// <summary>One frame: Start, overlaps, Update, Invoke, coroutines, animation, then destroys and scene loads.</summary>
+        sealed class Overlap
+        {
+            public GameObject a, b;
+            public bool entered, leaving;
+
+            public bool Is(GameObject x, GameObject y) => a == x && b == y || a == y && b == x;
+        }
+
+        /// <summary>One frame: Start, overlaps (trigger messages), Update, Invoke, coroutines, animation, then destroys and scene loads.</summary>
         public static void Step()
         {
             List<MonoBehaviour> live = Behaviours();
@@ -304,14 +311,18 @@ namespace UnityEngine
                 if (Call(mb, "Start", null) is IEnumerator routine)
                     mb.StartCoroutine(routine);
             }
-            foreach ((GameObject a, GameObject b) in overlaps.ToList())
+            foreach (Overlap o in overlaps.ToList())
             {
-                if (Collides(a) && Collides(b))
-                    Trigger("OnTriggerStay2D", a, b);
+                if (!o.leaving && Collides(o.a) && Collides(o.b))
+                {
+                    Trigger(o.entered ? "OnTriggerStay2D" : "OnTriggerEnter2D", o.a, o.b);
+                    o.entered = true;
+                }
                 else
                 {
-                    overlaps.Remove((a, b));
-                    Trigger("OnTriggerExit2D", a, b);
+                    overlaps.Remove(o);
+                    if (o.entered)
+                        Trigger("OnTriggerExit2D", o.a, o.b);
                 }
             }
             foreach (MonoBehaviour mb in live.Where(m => m.started))

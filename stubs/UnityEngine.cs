@@ -348,7 +348,6 @@ namespace UnityEngine
             {
                 doomed.Remove(d);
                 if (d.obj is GameObject go) DestroyNow(go);
-                else if (d.obj != null) d.obj.destroyed = true;
             }
             if (sceneToLoad != null)
             {
@@ -443,11 +442,13 @@ namespace UnityEngine
             {
                 var dst = new GameObject(src.name) { active = src.active };
                 map[src] = dst;
+                map[src.transform] = dst.transform;
                 pairs.Add((src.transform, dst.transform));
                 foreach (Component c in src.components.Skip(1))
                 {
                     var clone = (Component)Activator.CreateInstance(c.GetType());
                     dst.Attach(clone);
+                    map[c] = clone;
                     pairs.Add((c, clone));
                 }
                 foreach (Transform child in src.transform.children)
@@ -455,10 +456,6 @@ namespace UnityEngine
                 return dst;
             }
             GameObject root = Copy(source);
-            foreach ((Component from, Component to) in pairs)
-            {
-                map[from] = to;
-            }
             foreach ((Component from, Component to) in pairs)
                 for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

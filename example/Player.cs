@@ -64,27 +64,31 @@ public sealed class Player
     public static GameObject Find(string name) => Engine.SceneObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
     static GameObject Clickable(string name) =>
-        Engine.SceneObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && CanClick(o));
+        Engine.SceneObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && ClickOn(o) != null);
 
-    static bool CanClick(GameObject go) =>
-        go.GetComponent<Button>() is Button b && b.enabled && b.interactable
-        || go.GetComponent<Toggle>() is Toggle t && t.enabled
-        || go.GetComponent<Collider2D>() is Collider2D c && c.enabled;
+    /// <summary>What a click on the object does: its button, its toggle, else a press and release where it has a collider.</summary>
+    static Action ClickOn(GameObject go)
+    {
+        if (go.GetComponent<Button>() is Button b && b.enabled && b.interactable)
+            return b.onClick.Invoke;
+        if (go.GetComponent<Toggle>() is Toggle t && t.enabled)
+            return () => t.isOn = !t.isOn;
+        if (go.GetComponent<Collider2D>() is Collider2D c && c.enabled)
+            return () =>
+            {
+                go.SendMessage("OnMouseDown");
+                go.SendMessage("OnMouseUp");
+            };
+        return null;
+    }
 
     static void Click(string name)
     {
         GameObject go = Clickable(name);
-        if (!go)
-            Console.WriteLine("nothing to click: " + name);
-        else if (go.GetComponent<Button>() is Button b && b.enabled && b.interactable)
-            b.onClick.Invoke();
-        else if (go.GetComponent<Toggle>() is Toggle t && t.enabled)
-            t.isOn = !t.isOn;
+        if (go)
+            ClickOn(go)();
         else
-        {
-            go.SendMessage("OnMouseDown");
-            go.SendMessage("OnMouseUp");
-        }
+            Console.WriteLine("nothing to click: " + name);
     }
 
     static void Look()

@@ -67,21 +67,25 @@ public class fotosc : MonoBehaviour
         if(s == "I love to play ice skate, cheer!")
         {
             step3.transform.GetChild(3).gameObject.SetActive(true);
+            step3.transform.GetChild(3).GetComponent<Button>().onClick.RemoveListener(SendPhoto);
             step3.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(SendPhoto);
         }
         if (s == "i love to play ice skate, cheer!")
         {
             step3.transform.GetChild(3).gameObject.SetActive(true);
+            step3.transform.GetChild(3).GetComponent<Button>().onClick.RemoveListener(SendPhoto);
             step3.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(SendPhoto);
         }
         if (s == "i love to play ice skate,cheer!")
         {
             step3.transform.GetChild(3).gameObject.SetActive(true);
+            step3.transform.GetChild(3).GetComponent<Button>().onClick.RemoveListener(SendPhoto);
             step3.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(SendPhoto);
         }
         if (s == "I love to play ice skate,cheer!")
         {
             step3.transform.GetChild(3).gameObject.SetActive(true);
+            step3.transform.GetChild(3).GetComponent<Button>().onClick.RemoveListener(SendPhoto);
             step3.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(SendPhoto);
         }
     }

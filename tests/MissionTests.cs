@@ -202,6 +202,8 @@ public class MissionTests
         Player p = Game();
         p.Run("click foto", "click next", "click next", "type caption I love ice skate!");
         Assert.False(Shown("send"));
+        // A caption typed again adds no second send: the score counts once.
+        p.Do("type caption I love to play ice skate, cheer!");
         Foto(p);
         AssertCleared(6, "foto");
     }

@@ -30,7 +30,7 @@ public class BossController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (GameManager.game.over == false && GameManager.game.win == false)
+        if (GameManager.game.over == false && GameManager.game.win == false && GameManager.game.pause == false)
         {
             anim.SetBool("walk", walk);
             anim.SetBool("caught", caught);

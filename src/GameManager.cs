@@ -14,8 +14,8 @@ public class GameManager : MonoBehaviour
     public GameObject pauseUI, exitUI, itemPanel, canvas2;
     public GameObject skateUI, ballUI, poseUI, chocoUI, heartUI, lipUI, fotoUI;
     public GameObject overUI, winUI;
-    public bool timetick, play, over, win;
-    private bool pause , exit;
+    public bool timetick, play, over, win, pause;
+    private bool exit;
     public float gametime, timems ,dscore;
     public Toggle soundBtn;
     public static GameManager game = null;

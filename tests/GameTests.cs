@@ -59,7 +59,9 @@ public class GameTests
     public void RangerCatchesHerWithAMissionOpen()
     {
         Player player = Game();
-        player.Do("click foto");
+        // While paused the ranger neither walks nor catches her.
+        player.Run("click foto", "click pause", "wait 14", "click resume");
+        Assert.False(Shown("angry"));
         string warned = player.Output("wait 13");
         Assert.Contains("sound warn", warned);
         player.Do("wait 1");

@@ -12,6 +12,7 @@ public class BossController : MonoBehaviour
     private bool warn;
     private bool stop;
     private bool caught;
+    private Coroutine keepWalking, reposition;
     /// <summary>
     /// World units per second along x.
     /// </summary>
@@ -57,21 +58,21 @@ public class BossController : MonoBehaviour
                 {
                     walk = false;
                     stop = true;
-                    StartCoroutine(KeepWalking());
+                    keepWalking = StartCoroutine(KeepWalking());
                 }
             }
             // Past 12.5 the boss is put back at startpos after 0.3 s. stop is cleared 0.2 s later
             // so the next pass can pause again.
-            if(transform.position.x >= 12.5f)
+            if(transform.position.x >= 12.5f && reposition == null)
             {
-                StartCoroutine(RepositionBoss());
+                reposition = StartCoroutine(RepositionBoss());
             }
             // The player is caught only if a chore is open while the boss is standing still.
             if (caught == false && walk == false && GameManager.game.play == true)
             {
                 caught = true;
                 warn = false;
-                StopCoroutine(KeepWalking());
+                StopCoroutine(keepWalking);
                 BeenCaught();
             }
         }
@@ -102,6 +103,7 @@ public class BossController : MonoBehaviour
         transform.position = startpos;
         yield return new WaitForSeconds(0.2f);
         stop = false;
+        reposition = null;
     }
 
     /// <summary>

@@ -169,6 +169,8 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) => Engine.coroutines.RemoveAll(c => c.owner == (object)this && c.routine == routine);
 
+        public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
+
         public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == (object)this);
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));

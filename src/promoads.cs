@@ -57,7 +57,8 @@ public class promoads : MonoBehaviour
         else
         {
             // When no ad is loaded, this call only starts a load, and nothing shows until a later
-            // call.
+            // call. The old ad is destroyed first, so its native resources are released.
+            interstitial.Destroy();
             LoadIntersitalAd();
         }
 

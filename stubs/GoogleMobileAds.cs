@@ -39,6 +39,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        public void Destroy() => loaded = false;
+
         /// <summary>An interstitial shows once; it must be loaded again to show again.</summary>
         public void Show()
         {

@@ -19,7 +19,6 @@ public class Purchaser : MonoBehaviour, IStoreListener
     public static string NOADS = "com.ellelor.iceskateslacking.noads";
 
     public string price;
-    private static Action<bool> co;
 
     void Start()
     {

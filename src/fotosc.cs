@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using UnityEngine.Events;
 
 public class fotosc : MonoBehaviour
 {
@@ -12,7 +11,6 @@ public class fotosc : MonoBehaviour
     private GameObject arrow3;
     private GameObject closeBtn;
     private Animator closeAnim;
-    private static UnityAction<string> ck;
     private bool done;
 
     // Start is called before the first frame update

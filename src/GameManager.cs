@@ -134,62 +134,62 @@ public class GameManager : MonoBehaviour
         play = true;
         // Every mission panel is tracked in AllUIs so CloseAllUI can destroy it when the girl is
         // caught.
-        GameObject aa = Instantiate(skateUI, canvas2.transform);
-        aa.name = "skateUI";
-        AllUIs.Add(aa);
+        GameObject panel = Instantiate(skateUI, canvas2.transform);
+        panel.name = "skateUI";
+        AllUIs.Add(panel);
     }
 
     public void ShowBallUI()
     {
         sound.sd.PlayClick();
         play = true;
-        GameObject aa = Instantiate(ballUI, canvas2.transform);
-        aa.name = "ballUI";
-        AllUIs.Add(aa);
+        GameObject panel = Instantiate(ballUI, canvas2.transform);
+        panel.name = "ballUI";
+        AllUIs.Add(panel);
     }
 
     public void ShowPoseUI()
     {
         sound.sd.PlayClick();
         play = true;
-        GameObject aa = Instantiate(poseUI, canvas2.transform);
-        aa.name = "poseUI";
-        AllUIs.Add(aa);
+        GameObject panel = Instantiate(poseUI, canvas2.transform);
+        panel.name = "poseUI";
+        AllUIs.Add(panel);
     }
 
     public void ShowChocoUI()
     {
         sound.sd.PlayClick();
         play = true;
-        GameObject aa = Instantiate(chocoUI, canvas2.transform);
-        aa.name = "chocoUI";
-        AllUIs.Add(aa);
+        GameObject panel = Instantiate(chocoUI, canvas2.transform);
+        panel.name = "chocoUI";
+        AllUIs.Add(panel);
     }
 
     public void ShowHeartUI()
     {
         sound.sd.PlayClick();
         play = true;
-        GameObject aa = Instantiate(heartUI, canvas2.transform);
-        aa.name = "heartUI";
-        AllUIs.Add(aa);
+        GameObject panel = Instantiate(heartUI, canvas2.transform);
+        panel.name = "heartUI";
+        AllUIs.Add(panel);
     }
 
     public void ShowLipUI()
     {
         sound.sd.PlayClick();
         play = true;
-        GameObject aa = Instantiate(lipUI, canvas2.transform);
-        aa.name = "lipUI";
-        AllUIs.Add(aa);
+        GameObject panel = Instantiate(lipUI, canvas2.transform);
+        panel.name = "lipUI";
+        AllUIs.Add(panel);
     }
 
     public void ShowFotoUI()
     {
         sound.sd.PlayClick();
         play = true;
-        GameObject aa = Instantiate(fotoUI, canvas2.transform);
-        AllUIs.Add(aa);
+        GameObject panel = Instantiate(fotoUI, canvas2.transform);
+        AllUIs.Add(panel);
     }
 
     public void CheckWinGame()

@@ -24,7 +24,7 @@ public class DraggableItem : MonoBehaviour
             // The point is taken as a Vector2 before assigning, so the item's z is always set to
             // 0.
             Vector2 newPoint = rayito.GetPoint(distance);
-            transform.position = (Vector3)newPoint;
+            transform.position = newPoint;
         }
     }
 

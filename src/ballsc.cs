@@ -107,23 +107,22 @@ public class ballsc : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("ball"))
         {
-            int ic = PlayerPrefs.GetInt("ball");
-            if (ic == 3)
+            int clears = PlayerPrefs.GetInt("ball");
+            if (clears == 3)
             {
                 sound.sd.PlayAchiveSd();
                 achive.SetActive(true);
-                PlayerPrefs.SetInt("fun", ic);
+                PlayerPrefs.SetInt("fun", clears);
             }
             else
             {
-                ic += 1;
-                PlayerPrefs.SetInt("ball", ic);
+                clears += 1;
+                PlayerPrefs.SetInt("ball", clears);
             }
         }
         else
         {
-            int ic = 1;
-            PlayerPrefs.SetInt("ball", ic);
+            PlayerPrefs.SetInt("ball", 1);
         }
         PlayerPrefs.Save();
     }

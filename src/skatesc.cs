@@ -238,23 +238,22 @@ public class skatesc : MonoBehaviour
         // the achievement and writes 3 into the separate "skates" key.
         if (PlayerPrefs.HasKey("skate"))
         {
-            int count = PlayerPrefs.GetInt("skate");
-            if (count == 3)
+            int clears = PlayerPrefs.GetInt("skate");
+            if (clears == 3)
             {
                 sound.sd.PlayAchiveSd();
                 achive.SetActive(true);
-                PlayerPrefs.SetInt("skates", count);
+                PlayerPrefs.SetInt("skates", clears);
             }
             else
             {
-                count++;
-                PlayerPrefs.SetInt("skate", count);
+                clears++;
+                PlayerPrefs.SetInt("skate", clears);
             }
         }
         else
         {
-            int count = 1;
-            PlayerPrefs.SetInt("skate", count);
+            PlayerPrefs.SetInt("skate", 1);
         }
         PlayerPrefs.Save();
     }
